@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace MarketDataService.Models
+{
+    internal class SymbolsSubscriptions: BindingList<SymbolSubscription>
+    {
+    }
+}
