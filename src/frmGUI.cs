@@ -9,7 +9,6 @@ using MarketDataService.Models;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using CyleNiaDotCom.Utilities.Enum;
 
 namespace MarketDataService
 {
