@@ -528,6 +528,7 @@ namespace MarketDataService
                         {
                             SubscribeTradeQuote(string.Empty, _subscriptions.AllKeys());
                             _reconnectionMade = DateTime.Now;
+                            _successfulReconnects++;
                         }
                     }
                 }
