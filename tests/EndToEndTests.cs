@@ -35,7 +35,7 @@ public class ServiceFixture : IDisposable
         TIUserSession.Password = "trader-pw";
         MarketDataClient.Create("localhost:5443", "stub-api-key", 200, true);
         Client = MarketDataClient.Instance;
-        Client.AddCallbacks(Quotes.Enqueue, message => { });
+        Client.OnTradeQuoteAdd(Quotes.Enqueue);
     }
 
     public void StartStub()
