@@ -481,10 +481,10 @@ namespace MarketDataService
             return symbolsToRequest;
         }
 
-        // worker method - send queued subscription requests while the web socket is connected
+        // worker method - send queued subscription requests while the web socket it was started for (state) is the current one and connected
         async void SubscriptionWorker(object state)
         {
-            while (_ws.Connected)
+            while (state == _ws && _ws.Connected)
             {
                 try
                 {
@@ -523,7 +523,7 @@ namespace MarketDataService
                         await _ws.Connect();
                         _connectionMade = DateTime.Now;
                         LogUserInfo("Connected to Market Data Service");
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(SubscriptionWorker));
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(SubscriptionWorker), _ws);
                         if (_disconnected)
                         {
                             SubscribeTradeQuote(string.Empty, _subscriptions.AllKeys());

@@ -177,6 +177,9 @@ public class EndToEndTests
     [Fact]
     public void ReconnectsAndSubscribesAgainWhenTheServiceComesBack()
     {
+        // the client checks its connection every 5 seconds from when it was made: subscribing a second after one
+        // check has the subscription worker wait past the next one, when the new connection is made
+        Thread.Sleep(TimeSpan.FromSeconds(6 - (DateTime.Now - _client.ConnectionMadeWhen).TotalSeconds % 5));
         _client.SubscribeTradeQuote("chart", "QQQ");
         Assert.True(ServiceFixture.Wait(() => _service.Count("QQQ") > 0));
         _service.StopStub();
@@ -184,6 +187,8 @@ public class EndToEndTests
         _service.StartStub();
         Assert.True(ServiceFixture.Wait(() => _client.Connected && _client.Reconnects == 1, 60));
         Assert.Equal(new[] { "QQQ" }, _service.Flowing("QQQ"));
+        // the worker of the lost connection ends rather than run beside the new one
+        Assert.True(ServiceFixture.Wait(() => _service.Log.GetEvents().Any(e => e.RenderedMessage.Contains("Exiting Subscription Worker"))));
     }
 
     [Fact]
