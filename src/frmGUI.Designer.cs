@@ -230,7 +230,7 @@ namespace MarketDataService
             this.Ask.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             this.Ask.DataPropertyName = "Ask";
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            dataGridViewCellStyle8.Format = "N2";
+            dataGridViewCellStyle8.Format = "N4";
             this.Ask.DefaultCellStyle = dataGridViewCellStyle8;
             this.Ask.FillWeight = 55.39339F;
             this.Ask.HeaderText = "Ask";

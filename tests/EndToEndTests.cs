@@ -202,7 +202,7 @@ public class EndToEndTests
         thread.Start();
         started.Wait();
         ui.Send(_ => _client.Show(), null);
-        object last = null, messages = null;
+        object last = null, messages = null, ask = null;
         Assert.True(ServiceFixture.Wait(() =>
         {
             ui.Send(_ =>
@@ -211,9 +211,11 @@ public class EndToEndTests
                 DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Symbol"].Value == "DIA");
                 last = row.Cells["Last"].Value;
                 messages = row.Cells["Messages"].Value;
+                ask = row.Cells["Ask"].FormattedValue;
             }, null);
             return last is decimal && (int)messages > 0;
         }));
+        Assert.Matches(@"[.,]\d{4}$", (string)ask);  // to the four places of bid and last
         ui.Send(_ => { Application.OpenForms.OfType<frmGUI>().Single().Close(); Application.ExitThread(); }, null);
     }
 
