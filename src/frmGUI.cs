@@ -89,9 +89,9 @@ namespace MarketDataService
 
                 this.tslSubscriptions.Text = string.Format("{0:N0}", MarketDataClient.Instance.SubscriptionCount);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MarketDataClient.Instance.LogUserException(ex);
             }
 
         }
