@@ -183,7 +183,10 @@ namespace MarketDataService
                         else
                         {
                             if (retryCount > 0) // check access token spin control
+                            {
+                                onSnapshot(null);  // no snapshot to pass back
                                 break;
+                            }
                             await Logon();
                             retryCount++;
                         }
@@ -192,6 +195,7 @@ namespace MarketDataService
                 catch (Exception ex)
                 {
                     log.Error(GetLogHeader("Exception", symbol), ex);
+                    onSnapshot(null);  // no snapshot to pass back
                 }
             });
         } // end GetSnapshot
@@ -411,7 +415,7 @@ namespace MarketDataService
             {
                 if (_userExceptions >= MAX_USER_EXECPTIONS)
                     return;
-                log.Info(GetLogHeader(message));
+                log.Warn(GetLogHeader(message));
                 _userExceptions++;
             }
             catch (Exception) { /* swallow here to prevent any loops - caller appender */ }
@@ -517,7 +521,7 @@ namespace MarketDataService
                             await Logon();
                             LogUserInfo("Connecting to Market Data Service...");
                         }
-                        _ws = ClientWebSocketWrapper.Create($"wss://{_apiServer}/MarketData/throttled-marketdata?applicationId={APPLICATION_ID}&apiKey={_apiKey}&userName={TIUserSession.UserName}&throttleMS={_throttleMS}&access_token={_accessToken}");
+                        _ws = ClientWebSocketWrapper.Create($"wss://{_apiServer}/MarketData/throttled-marketdata?applicationId={APPLICATION_ID}&apiKey={_apiKey}&userName={Uri.EscapeDataString(TIUserSession.UserName)}&throttleMS={_throttleMS}&access_token={_accessToken}");
                         _ws.OnMessage(OnWebsocketMessage);
                         _ws.OnDisconnect(OnWebsocketDisconnect);
                         await _ws.Connect();

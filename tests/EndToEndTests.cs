@@ -2,7 +2,6 @@ using CyleNia.MiscSupport;
 using log4net;
 using log4net.Appender;
 using log4net.Config;
-using log4net.Core;
 using MarketDataService;
 using MarketDataService.Models;
 using System;
@@ -228,6 +227,7 @@ public class EndToEndTests
             _client.LogUserWarning("warning");
             _client.LogUserException(new Exception("exception"));
         }
-        Assert.Equal(20, _service.Log.GetEvents().Count(e => e.Level == Level.Info || e.Level == Level.Error));
+        // every entry but the subscription worker's exit comes from the helpers
+        Assert.Equal(20, _service.Log.GetEvents().Count(e => !e.RenderedMessage.Contains("Exiting Subscription Worker")));
     }
 }
