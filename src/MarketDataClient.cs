@@ -42,7 +42,7 @@ namespace MarketDataService
         int _messageCount;                         // total trade quote messages received
         bool _enableUI;                            // enable the out of the box client UX
         int _successfulReconnects;                 // number of times client reconnected to MDS (checking here if subscriptions are maintained)
-        const int MAX_USER_EXECPTIONS = 20;        // client constructor user exception settings
+        const int MAX_USER_EXCEPTIONS = 20;        // client constructor user exception settings
         DateTime _connectionMade;                  // timestamp current successful connection made to websocket
         DateTime _reconnectionMade;                // timestamp of last successful re-connection made to websocket
         DateTime _lastMessageReceived;             // timestamp of last trade quote message receive (used by client UX)
@@ -378,14 +378,14 @@ namespace MarketDataService
 
   
         /// <summary>
-        /// Log exception to log4net, stops after MAX_USER_EXECPTIONS entries
+        /// Log exception to log4net, stops after MAX_USER_EXCEPTIONS entries
         /// </summary>
         /// <param name="ex"></param>
         public void LogUserException(Exception ex)
         {
             try
             {
-                if (_userExceptions >= MAX_USER_EXECPTIONS)
+                if (_userExceptions >= MAX_USER_EXCEPTIONS)
                     return;
                 log.Error(GetLogHeader(ex.Message), ex);
                 _userExceptions++;
@@ -394,14 +394,14 @@ namespace MarketDataService
         } // end LogUserException
 
         /// <summary>
-        /// Log benign occurrence to log4net, stops after MAX_USER_EXECPTIONS entries
+        /// Log benign occurrence to log4net, stops after MAX_USER_EXCEPTIONS entries
         /// </summary>
         /// <param name="message"></param>
         public void LogUserInfo(string message)
         {
             try
             {
-                if (_userExceptions >= MAX_USER_EXECPTIONS)
+                if (_userExceptions >= MAX_USER_EXCEPTIONS)
                     return;
                 log.Info(GetLogHeader(message));
                 _userExceptions++;
@@ -413,7 +413,7 @@ namespace MarketDataService
         {
             try
             {
-                if (_userExceptions >= MAX_USER_EXECPTIONS)
+                if (_userExceptions >= MAX_USER_EXCEPTIONS)
                     return;
                 log.Warn(GetLogHeader(message));
                 _userExceptions++;
