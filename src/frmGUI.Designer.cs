@@ -44,7 +44,7 @@ namespace MarketDataService
             this.Ask = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.LastTradeTime = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Messages = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Subscibed = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.Subscribed = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Sources = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)(this.dgvMarketData)).BeginInit();
             this.statusStrip1.SuspendLayout();
@@ -78,7 +78,7 @@ namespace MarketDataService
             this.Ask,
             this.LastTradeTime,
             this.Messages,
-            this.Subscibed,
+            this.Subscribed,
             this.Sources});
             this.dgvMarketData.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvMarketData.EnableHeadersVisualStyles = false;
@@ -264,17 +264,17 @@ namespace MarketDataService
             this.Messages.Name = "Messages";
             this.Messages.ReadOnly = true;
             // 
-            // Subscibed
+            // Subscribed
             // 
-            this.Subscibed.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.Subscibed.DataPropertyName = "SubscribedWhen";
+            this.Subscribed.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.Subscribed.DataPropertyName = "SubscribedWhen";
             dataGridViewCellStyle11.Format = "yyyy-MM-dd HH:mm:ss";
-            this.Subscibed.DefaultCellStyle = dataGridViewCellStyle11;
-            this.Subscibed.FillWeight = 55.39339F;
-            this.Subscibed.HeaderText = "Subscribed";
-            this.Subscibed.MinimumWidth = 125;
-            this.Subscibed.Name = "Subscibed";
-            this.Subscibed.ReadOnly = true;
+            this.Subscribed.DefaultCellStyle = dataGridViewCellStyle11;
+            this.Subscribed.FillWeight = 55.39339F;
+            this.Subscribed.HeaderText = "Subscribed";
+            this.Subscribed.MinimumWidth = 125;
+            this.Subscribed.Name = "Subscribed";
+            this.Subscribed.ReadOnly = true;
             // 
             // Sources
             // 
@@ -328,7 +328,7 @@ namespace MarketDataService
         private System.Windows.Forms.DataGridViewTextBoxColumn Ask;
         private System.Windows.Forms.DataGridViewTextBoxColumn LastTradeTime;
         private System.Windows.Forms.DataGridViewTextBoxColumn Messages;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Subscibed;
+        private System.Windows.Forms.DataGridViewTextBoxColumn Subscribed;
         private System.Windows.Forms.DataGridViewTextBoxColumn Sources;
     }
 }
